@@ -61,9 +61,11 @@ namespace AxFVXCOMROILib
                 display.CreateDisplay();
                 display.DrawImage(img);
                 display.PenColor = Color.Lime;
+                btnOk.Name = "btnOK";
                 btnOk.Text = "OK";
                 btnOk.Dock = DockStyle.Bottom;
                 btnOk.DialogResult = DialogResult.OK;
+                btnCancel.Name = "btnCancel";
                 btnCancel.Text = "キャンセル";
                 btnCancel.Dock = DockStyle.Bottom;
                 btnCancel.DialogResult = DialogResult.Cancel;
