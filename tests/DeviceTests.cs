@@ -70,7 +70,8 @@ namespace BinFilter.Tests
                 Ui.Click(form, "btnGrab");
                 Assert.StartsWith("ビデオの取込に失敗しました", Assert.Single(Ui.Messages));
 
-                video.VideoConfFile = Path.GetTempFileName();
+                video.VideoConfFile = Ui.NewPath(".conf");
+                File.WriteAllText(video.VideoConfFile, "");
                 video.OpenDevice();
                 Ui.Click(form, "btnGrab");
                 byte[] first = (byte[])bin.Pixels.Clone();

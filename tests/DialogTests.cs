@@ -62,7 +62,8 @@ namespace BinFilter.Tests
         {
             Ui.Run(() =>
             {
-                string conf = Path.GetTempFileName();
+                string conf = Ui.NewPath(".conf");
+                File.WriteAllText(conf, "");
                 frmSelectvideoConfFile picked = new frmSelectvideoConfFile();
                 Ui.Answer(dlg =>
                 {

@@ -47,7 +47,7 @@ namespace BinFilter.Tests
                 Assert.Equal(15, Count(bin));
                 Assert.Equal(1, Ui.Pixel(bin, 10, 10));
 
-                string rgb = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bmp");
+                string rgb = Ui.NewPath(".bmp");
                 using (Bitmap bmp = new Bitmap(512, 480, PixelFormat.Format24bppRgb))
                 {
                     bmp.Save(rgb, ImageFormat.Bmp);
@@ -164,7 +164,7 @@ namespace BinFilter.Tests
             {
                 frmMain form = Ui.StartBehindLicense();
                 AxFvxImage org = Ui.Image(form, "axFvxImageOrg");
-                string saved = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bmp");
+                string saved = Ui.NewPath(".bmp");
                 Ui.Answer(Ui.PickFile(saved));
                 Ui.Click(form, "btnSaveImage");
                 Assert.StartsWith("保存に失敗しました", Assert.Single(Ui.Messages));

@@ -22,6 +22,7 @@ namespace BinFilter.Tests
         public static readonly List<string> Messages = new List<string>();
         private static readonly Queue<Action<Form>> m_Answers = new Queue<Action<Form>>();
         private static readonly Dictionary<Form, int> m_Seen = new Dictionary<Form, int>();
+        private static string m_Folder;
 
         /// <summary>
         /// body を STA スレッドで実行する (タイマーがダイアログに答える)
@@ -29,6 +30,18 @@ namespace BinFilter.Tests
         public static void Run(Action body)
         {
             Exception error = null;
+            // ファイルダイアログは一覧の画像のサムネイルを作り、最後のフォルダを覚えるので、
+            // 消さないフォルダを毎回空にして使う
+            m_Folder = Path.Combine(Path.GetTempPath(), "BinFilter.Tests");
+            Directory.CreateDirectory(m_Folder);
+            foreach (string file in Directory.GetFiles(m_Folder))
+            {
+                File.Delete(file);
+            }
+            // Mono のファイルダイアログは設定に残る最後のフォルダで開く (消えたフォルダだと入力したパスを開けない)
+            typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig")
+                .GetMethod("SetValue", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+                .Invoke(null, new object[] { "FileDialog", "LastFolder", m_Folder });
             Thread thread = new Thread(() =>
             {
                 Messages.Clear();
@@ -48,8 +61,12 @@ namespace BinFilter.Tests
                 }
             });
             thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
             thread.Start();
-            thread.Join();
+            if (!thread.Join(TimeSpan.FromMinutes(2)))
+            {
+                throw new TimeoutException("画面の操作が終わりません");
+            }
             if (error != null)
             {
                 ExceptionDispatchInfo.Capture(error).Throw();
@@ -87,7 +104,7 @@ namespace BinFilter.Tests
                     Messages.Add((string)Field(form, "msgbox_text"));
                     form.Close();
                 }
-                else if (ticks == 10)
+                else if (ticks == 20)
                 {
                     // ファイルダイアログが一覧を読み終えるまで待ってから、メッセージループで答える
                     Action<Form> answer = m_Answers.Dequeue();
@@ -158,6 +175,14 @@ namespace BinFilter.Tests
         }
 
         /// <summary>
+        /// このテストのフォルダの新しいファイルのパス
+        /// </summary>
+        public static string NewPath(string extension)
+        {
+            return Path.Combine(m_Folder, Guid.NewGuid() + extension);
+        }
+
+        /// <summary>
         /// テスト用の BMP を一時ファイルに作る
         /// </summary>
         public static string MakeBmp(int bpp, int width, int height, Func<int, int, int> pixel)
@@ -168,7 +193,7 @@ namespace BinFilter.Tests
             {
                 img.Pixels[i] = (byte)pixel(i % width, i / width);
             }
-            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bmp");
+            string path = NewPath(".bmp");
             new AxFVXCOMFILEACCESSLib.AxFvxFileAccess { FilePath = path }.SaveBitmap(img);
             return path;
         }
