@@ -760,8 +760,8 @@ namespace BinFilter
 					m_strVideoConfFilePath = frmSelectConfFile.strVideoConfFilePath;
 				}
 
-				// Every failure path below returns with btnGrab disabled and m_blnVideoOpened
-				// false, which leaves the form usable with files only.
+				// Every failure path below returns with btnGrab disabled, which leaves the form
+				// usable with files only.
 				if (!frmSelectConfFile.chkNotUseCamera.Checked) 
                 {
 					// ビデオをオープンする。
@@ -776,6 +776,8 @@ namespace BinFilter
 						MessageBox.Show("ビデオデバイスのオープンに失敗しました｡ ErrCode= " + Err + "\r\n画像ファイルのみの利用になります。");
 						return;
 					}
+					// オープンできたデバイスは、取込みに失敗してもフォームクローズ時にクローズする
+					m_blnVideoOpened = true;
 
 					// カメラ立上がり待ち
 					Thread.Sleep(350);
@@ -792,9 +794,6 @@ namespace BinFilter
 						MessageBox.Show("ビデオの取込に失敗しました｡ ErrCode= " + Err + "\r\n画像ファイルのみの利用になります。");
 						return;
 					}
-					// The flag is set only after a successful grab. If the open succeeds but the
-					// grab fails, CloseDevice is never called on close.
-					m_blnVideoOpened = true;
 					// ボタンを有効にする
 					btnGrab.Enabled = true;
 					// 2値化処理
@@ -815,7 +814,7 @@ namespace BinFilter
 			// ビデオをクローズする。
 			if( m_blnVideoOpened ) 
             {
-				// The device is closed only when the open and the first grab both succeeded.
+				// The device is closed whenever the open succeeded, even if the first grab failed.
 				axFvxVideo1.CloseDevice();
 			}
 		}
@@ -856,7 +855,7 @@ namespace BinFilter
     		openFileDialog1.InitialDirectory = m_strDirectory;
 			openFileDialog1.Filter = "bitmap file(*.bmp)|*.bmp" ;
 			openFileDialog1.DefaultExt = "*.bmp";
-			openFileDialog1.ShowDialog();
+			DialogResult result = openFileDialog1.ShowDialog();
 
 			if( txtBinLevel.Text.Length == 0 ) 
             {
@@ -864,8 +863,8 @@ namespace BinFilter
 				m_BinLevel = 128;
 			}
 
-			// セットされた場合の処理
-			if( openFileDialog1.FileName.Length > 0 ) 
+			// セットされた場合の処理 (キャンセル時は読み込まない)
+			if( result == DialogResult.OK && openFileDialog1.FileName.Length > 0 ) 
             {
 				// FvxFileAccessにパスをセットする。
 				axFvxFileAccess1.FilePath = openFileDialog1.FileName;
@@ -989,10 +988,10 @@ namespace BinFilter
 			saveFileDialog1.InitialDirectory = m_strDirectory;
 			saveFileDialog1.Filter = "bitmap file(*.bmp)|*.bmp" ;
 			saveFileDialog1.DefaultExt = "*.bmp";
-			saveFileDialog1.ShowDialog();
+			DialogResult result = saveFileDialog1.ShowDialog();
 			
-			// ファイル名がセットされた場合の処理
-			if( saveFileDialog1.FileName.Length > 0 ) 
+			// ファイル名がセットされた場合の処理 (キャンセル時は保存しない)
+			if( result == DialogResult.OK && saveFileDialog1.FileName.Length > 0 ) 
             {
 				// FvxFileAccessにパスをセットする。
 				axFvxFileAccess1.FilePath = saveFileDialog1.FileName;
@@ -1021,14 +1020,20 @@ namespace BinFilter
 			// they binarize.
 			if( this.txtBinLevel.Text.Length > 0 ) 
             {
+				// 貼り付けた数字以外の文字や桁あふれする数字は、使用中の閾値に書き戻す
+				int level;
+				if( !int.TryParse(this.txtBinLevel.Text, out level) ) 
+                {
+					txtBinLevel.Text = m_BinLevel.ToString();
+					return;
+				}
 				//比較用に変数へ値をコピー
-				m_BinLevel = int.Parse(this.txtBinLevel.Text);
+				m_BinLevel = level;
 
 				// Only the upper bound needs clamping: the KeyPress handler admits digits and
 				// backspace alone, so a parsed value cannot be negative. Text over 255, such as
 				// "300", is cut to 255 and written back, which raises TextChanged once more with
-				// "255". A pasted non-digit string is not filtered by KeyPress and makes int.Parse
-				// throw.
+				// "255".
 				if( m_BinLevel > 255 ) 
                 {
 					m_BinLevel = 255;
@@ -1198,17 +1203,16 @@ namespace BinFilter
 			if (!short.TryParse(txtVPix.Text, out VPix)) VPix = -1;
 
 			// HPix and VPix are -1 when the text is empty or not a short, so the same range check
-			// rejects both bad text and out-of-range values. 0 passes this check, although the
-			// labels show 1～50.
-			if ( HPix < 0 || 50 < HPix) 
+			// rejects both bad text and out-of-range values, like 0 below the labels' 1～50.
+			if ( HPix < 1 || 50 < HPix) 
             {
-				MessageBox.Show("水平除去画素数は 0～50 の範囲で入力してください", "パラメータエラー",MessageBoxButtons.OK, MessageBoxIcon.Stop);
+				MessageBox.Show("水平除去画素数は 1～50 の範囲で入力してください", "パラメータエラー",MessageBoxButtons.OK, MessageBoxIcon.Stop);
 				return;
 			}
 
-			if( VPix < 0 || 50 < VPix) 
+			if( VPix < 1 || 50 < VPix) 
             {
-				MessageBox.Show("垂直除去画素数は 0～50 の範囲で入力してください", "パラメータエラー", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+				MessageBox.Show("垂直除去画素数は 1～50 の範囲で入力してください", "パラメータエラー", MessageBoxButtons.OK, MessageBoxIcon.Stop);
 				return;
 			}
 

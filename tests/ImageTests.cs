@@ -75,6 +75,11 @@ namespace BinFilter.Tests
                 Assert.Equal("255", form.Controls.Find("txtBinLevel", true)[0].Text);
                 Assert.Equal(0, Ui.Pixel(bin, 254, 0));
                 Assert.Equal(1, Ui.Pixel(bin, 255, 0));
+
+                // 貼り付けた数字以外は使用中の閾値に戻る
+                Ui.SetText(form, "txtBinLevel", "abc");
+                Assert.Equal("255", form.Controls.Find("txtBinLevel", true)[0].Text);
+                Assert.Equal(1, Ui.Pixel(bin, 255, 0));
                 form.Dispose();
             });
         }
@@ -151,7 +156,7 @@ namespace BinFilter.Tests
                 Ui.SetText(form, "txtHPix", "1");
                 Ui.SetText(form, "txtVPix", "");
                 Ui.Click(form, "btnBfilter");
-                Assert.Equal(new[] { "水平除去画素数は 0～50 の範囲で入力してください", "垂直除去画素数は 0～50 の範囲で入力してください" }, Ui.Messages);
+                Assert.Equal(new[] { "水平除去画素数は 1～50 の範囲で入力してください", "垂直除去画素数は 1～50 の範囲で入力してください" }, Ui.Messages);
                 Assert.Equal(12, Count(bin));
                 form.Dispose();
             });
@@ -174,6 +179,9 @@ namespace BinFilter.Tests
                 Ui.Answer(Ui.PickFile(saved));
                 Ui.Click(form, "btnSaveImage");
                 Ui.Load(form, Ui.MakeBmp(8, 512, 480, (x, y) => 0));
+                // 2回目の保存をキャンセルしても前のファイルは上書きされない
+                Ui.Answer(dlg => ((Button)dlg.CancelButton).PerformClick());
+                Ui.Click(form, "btnSaveImage");
                 Ui.Load(form, saved);
                 Assert.Equal(grey, org.Pixels);
                 Assert.Single(Ui.Messages);
