@@ -9,7 +9,7 @@ namespace BinFilter
 {
     /// <summary>
     /// FvxBinFilterの使用法を示したサンプルです。
-    /// GrabまたはBMPファイルをもとにFvximgeオブジェクトを作成し、2値化を行います。
+    /// GrabまたはBMPファイルをもとにFvxImageオブジェクトを作成し、2値化を行います。
     /// 2値化された画像は各種のBinFilterで演算を行うことができます。
     /// 演算は画像全体に対して行うこともできますが、ROIにより範囲を限定して行うこともできます。
     /// </summary>
